@@ -28,7 +28,7 @@ public class AdsPlugin : MonoBehaviour
     /// PlayerPrefs key. A value of 1 stops banner and interstitial requests and shows. Rewarded
     /// video does not read it.
     /// </summary>
-    public static string _RemoveAdPrefs = "removeAds";
+    public static string _RemoveAdPrefs = "removeads";
     public static bool bannerShouldHide = false;
     private RewardBasedVideoAd rewardedAd;
     /// <summary>
@@ -60,6 +60,7 @@ public class AdsPlugin : MonoBehaviour
         {
             _instance = this;
             DontDestroyOnLoad(this.gameObject);
+            initiliazePlugin(MediationSettings.userConsent);
         }
         else if (_instance != this)
         {

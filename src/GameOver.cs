@@ -42,8 +42,8 @@ public class GameOver : MonoBehaviour
         if (PlayerPrefs.GetString("GameOver").Contains("LevelComplete")) 
 		{
             // Unlocks only when the finished level is the newest unlocked one, so replaying an
-            // older level never skips ahead; e.g. LevelID 4 with UnlockedLevel 4 gives 5.
-            if (PlayerPrefs.GetInt("LevelID") == PlayerPrefs.GetInt("UnlockedLevel"))
+            // older level never skips ahead; e.g. LevelID 4 with UnlockedLevel 4 gives 5. Level 10 is the last.
+            if (PlayerPrefs.GetInt("LevelID") == PlayerPrefs.GetInt("UnlockedLevel") && PlayerPrefs.GetInt("UnlockedLevel") < 10)
             {
                 PlayerPrefs.SetInt("UnlockedLevel", PlayerPrefs.GetInt("UnlockedLevel") + 1);
             }

@@ -197,8 +197,8 @@ public class GamePlay : MonoBehaviour {
 
 
 		Rewarded_Video.Instance.RewardedPanel.SetActive(false);
-		// Lives become 4 whatever the count was; only icons 1 and 2 are turned back on.
-		lifeCounter = 4;
+		// Lives become 3 whatever the count was; icons 1 and 2 are turned back on.
+		lifeCounter = 3;
 		UIManager.Instance.lives[1].SetActive(true);
 		UIManager.Instance.lives[2].SetActive(true);
 		Time.timeScale = 1.0f;
