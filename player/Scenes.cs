@@ -276,8 +276,8 @@ public static class Scenes
         InAppPurchase store = Obj("InAppPurchase").AddComponent<InAppPurchase>();
         over.vehicles = Cars(false);
         Ui("Tag");
-        Btn("Next", null, over.OnNext);
-        Btn("Home", null, over.OnHome);
+        Btn("Next", null, over.OnNext).transform.position = new Vector3(300, -200, 0);
+        Btn("Home", null, over.OnHome).transform.position = new Vector3(-300, -200, 0);
         over.restart2 = Btn("Restart", null, over.OnRestart).gameObject;
         over.removeads = Btn("RemoveAds", null, () => store.buyProduct("removeads")).gameObject;
         over.rateUsDialog = Ui("RateUs", null, false);
