@@ -77,8 +77,7 @@ public class GamePlayTests : GameTest
         Run("click IndicatorL", "wait 14.5");
         Assert.Equal("GamePlay", Scene);
         Run("wait 1");
-        Assert.Equal("GameOver", Scene);
-        Assert.Equal("Violation2", PlayerPrefs.GetString("GameOver"));
+        Ended("Violation2");
     }
 
     [Fact]
@@ -88,8 +87,7 @@ public class GamePlayTests : GameTest
         Assert.True(!Shown("Task1") && Shown("Task2"));
         Assert.Same(Find("Checkpoint2").transform, Arrow.Instance.objectToLookAt);
         Run("enter Checkpoint2", "wait 0.1");
-        Assert.Equal("GameOver", Scene);
-        Assert.Equal("LevelComplete", PlayerPrefs.GetString("GameOver"));
+        Ended("LevelComplete");
     }
 
     [Fact]
@@ -105,8 +103,7 @@ public class GamePlayTests : GameTest
         Assert.Equal("GamePlay", Scene);
         Assert.False(Shown("RewardedPanel"));
         Run("wait 2");
-        Assert.Equal("GameOver", Scene);
-        Assert.Equal("Time'sUp", PlayerPrefs.GetString("GameOver"));
+        Ended("Time'sUp");
     }
 
     [Fact]
@@ -121,8 +118,7 @@ public class GamePlayTests : GameTest
         Assert.Equal(1, Time.timeScale);
         Assert.Equal("GamePlay", Scene);
         Run("hit Traffic_2", "wait 0.1");
-        Assert.Equal("GameOver", Scene);
-        Assert.Equal("Crashed", PlayerPrefs.GetString("GameOver"));
+        Ended("Crashed");
     }
 
     [Fact]
@@ -140,8 +136,7 @@ public class GamePlayTests : GameTest
         Run("wait 2.5", "hit Wall");
         Assert.False(Shown("Life2") || Shown("RewardedPanel"));
         Run("wait 2.5", "hit Wall", "wait 0.1");
-        Assert.Equal("GameOver", Scene);
-        Assert.Equal("Crashed", PlayerPrefs.GetString("GameOver"));
+        Ended("Crashed");
     }
 
     [Fact]
@@ -160,8 +155,7 @@ public class GamePlayTests : GameTest
         Run("click Watch");
         Assert.Equal(0, VehicleIndicator.warningAttempts);
         Turn("1st", "3rd");
-        Assert.Equal("GameOver", Scene);
-        Assert.Equal("Violation1", PlayerPrefs.GetString("GameOver"));
+        Ended("Violation1");
     }
 
     [Fact]

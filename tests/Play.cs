@@ -59,6 +59,13 @@ public abstract class GameTest
         return printed;
     }
 
+    /// <summary>The level ended on the game-over screen with this outcome.</summary>
+    protected static void Ended(string outcome)
+    {
+        Xunit.Assert.Equal("GameOver", Scene);
+        Xunit.Assert.Equal(outcome, PlayerPrefs.GetString("GameOver"));
+    }
+
     protected static GameObject Find(string name) { return GameObject.Find(name); }
     protected static bool Shown(string name) { return GameObject.Find(name) != null; }
     protected static string Text(string name) { return Find(name).GetComponent<UnityEngine.UI.Text>().text; }
