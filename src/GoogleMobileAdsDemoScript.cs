@@ -123,7 +123,7 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour {
 			
 			Rect showRectangleAd = new Rect (columnOne, 0.425f * Screen.height, buttonWidth, buttonHeight);
 			if (GUI.Button (showRectangleAd, "Show\nRectangleAd")) {
-			AdsPlugin.Instance.showInterstitialAd (MediationSettings.rectangleAdUnitId);
+			AdsPlugin.Instance.showRectangleAd ();
 			}
 			
 			Rect hideRectangleAd = new Rect (columnOne, 0.5f * Screen.height, buttonWidth, buttonHeight);

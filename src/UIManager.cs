@@ -82,8 +82,7 @@ public class UIManager : MonoBehaviour
                 GameObject.Find("IndicatorL").transform.GetChild(0).gameObject.SetActive(false);
             }
         }
-        // Overwritten every frame by the car controller's gear, which replaces any value
-        // OnGearPressed set.
+        // Follows the car controller's gear every frame; OnGearPressed hands each shift to it.
         gear = RCC_CarControllerV3.Instance.currentGear;
     }
 
@@ -210,7 +209,7 @@ public class UIManager : MonoBehaviour
             else if (newgear == 6)
             {
                 newgear = -1;
-                RCC_CarControllerV3.Instance.GearShiftUp(0);
+                RCC_CarControllerV3.Instance.GearShiftUp(-1);
             }
 
 
@@ -222,6 +221,7 @@ public class UIManager : MonoBehaviour
             else if (newgear < gear)
             {
                 gear = newgear;
+                RCC_CarControllerV3.Instance.GearShiftUp(newgear);
             }
             else
             {
@@ -480,6 +480,7 @@ public class UIManager : MonoBehaviour
         gear = -1;
         turn = "Straight";
         cameraPressed = false;
+        isTime = false;
     }
 
     void IndicatorAnimation()

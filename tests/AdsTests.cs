@@ -57,6 +57,8 @@ public class AdsTests : GameTest
         foreach (string label in new[] { "Request Banner", "Hide Banner", "Show Banner", "Destroy Banner", "Request RectangleAd", "Show RectangleAd",
             "Hide RectangeleAd", "Destroy RectangeleAd", "Request Rewarded Video", "Show Rewarded Video", "Request Interstitial", "Show Interstitial", "Destroy Interstitial" })
             Assert.Contains("gui button \"" + label + "\"", look);
+        Run("gui Request RectangleAd");
+        Assert.Contains("BannerView show YOUR_RECTANGLE_AD_UNIT_ID", Run("gui Show RectangleAd"));
     }
 
     [Fact]

@@ -36,6 +36,8 @@ public class GamePlayTests : GameTest
         Assert.Equal("USE INDICATORS TO TURN LEFT OR RIGHT.", Hint);
         Run("wait 2");
         Assert.Equal("09:37", Text("Timer"));
+        Run("enter Checkpoint1", "wait 0.1", "click Next", "wait 3", "click ObjectiveOK");
+        Assert.Equal("02:59", Text("Timer"));
     }
 
     [Fact]
@@ -47,13 +49,15 @@ public class GamePlayTests : GameTest
         Assert.Equal("PLEASE SHIFT GEAR TO ACCELERATE.", Hint);
         Run("up Race", "click Clutch", "down Race");
         Assert.Equal("PLEASE RELEASE CLUTCH TO ACCELERATE.", Hint);
-        Run("up Race", "click 7", "down Race");
-        Assert.Equal(-1, UIManager.race);
-        Assert.True(Find("Car_1").transform.GetChild(0).gameObject.activeSelf);
+        Run("up Race", "click 6", "down Race");
+        Assert.Equal("PLEASE SHIFT GEAR TO ACCELERATE.", Hint);
         Run("up Race", "click Clutch", "click 3", "down Race");
         Assert.Equal(3, UIManager.gear);
         Assert.Equal(1, UIManager.race);
         Assert.False(Find("Car_1").transform.GetChild(0).gameObject.activeSelf);
+        Run("up Race", "click Clutch", "click 7", "down Race");
+        Assert.Equal(-1, UIManager.race);
+        Assert.True(Find("Car_1").transform.GetChild(0).gameObject.activeSelf);
         Run("up Race", "down Brake");
         Assert.Equal(0, UIManager.race);
         Assert.True(UIManager.brake);
