@@ -1,5 +1,6 @@
 // Stand-in for the Google Mobile Ads SDK (the ad service): no network. An ad unit id that is not empty loads
-// at once, an empty one fails; showing an ad prints it and raises the events a person's view of it would.
+// at once, an empty one fails, and so does every load while NO_AD_FILL is 1 (no network); a banner view shows
+// once loaded; showing an ad prints it and raises the events a person's view of it would.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -69,9 +70,10 @@ namespace GoogleMobileAds.Api
         {
             adUnitId = unit;
             Debug.Log(GetType().Name + " load " + unit);
-            loaded = !string.IsNullOrEmpty(unit);
+            bool noFill = Environment.GetEnvironmentVariable("NO_AD_FILL") == "1";
+            loaded = !string.IsNullOrEmpty(unit) && !noFill;
             if (loaded) OnAdLoaded?.Invoke(this, EventArgs.Empty);
-            else OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "No ad unit id" });
+            else OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = noFill ? "No fill" : "No ad unit id" });
         }
 
         public bool IsLoaded() { return loaded; }
@@ -102,7 +104,12 @@ namespace GoogleMobileAds.Api
             this.position = position;
         }
 
-        public void LoadAd(AdRequest request) { Load(adUnitId); }
+        public void LoadAd(AdRequest request)
+        {
+            Load(adUnitId);
+            if (loaded) Show();
+        }
+
         public void Show() { Print("show"); }
         public void Hide() { Print("hide"); }
         public void Destroy() { Print("destroy"); }
