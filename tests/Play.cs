@@ -12,7 +12,7 @@ public abstract class GameTest
 {
     StringWriter output = new StringWriter();
 
-    /// <summary>Every static of the game as at the program's start, empty prefs, the scenes registered.</summary>
+    /// <summary>Every static of the game as at the program's start, empty prefs, no permission granted, the scenes registered.</summary>
     protected GameTest()
     {
         foreach (Type type in typeof(Engine).Assembly.GetTypes())
@@ -28,6 +28,7 @@ public abstract class GameTest
             rerun.Invoke(null, null);
         }
         PlayerPrefs.DeleteAll();
+        File.Delete(Path.Combine(AppContext.BaseDirectory, "Permissions.txt"));
         Scenes.Register();
         Console.SetOut(output);
     }
