@@ -101,6 +101,12 @@ public static class Commands
             Console.WriteLine(new string(' ', 2 * depth) + go.name + (button != null ? " [button]" : "") + (go.GetComponent<EventTrigger>() != null ? " [hold]" : "") + (text != null ? " \"" + text.text + "\"" : "")
                 + (image != null && image.sprite != null ? " sprite " + image.sprite.name : ""));
         }
+        foreach (GameObject car in GameObject.FindGameObjectsWithTag("car"))
+            Console.WriteLine("  " + car.name + " [car] turned " + (((int)Math.Round(car.transform.eulerAngles.y) % 360 + 360) % 360));
+        VehicleCamera view = UnityEngine.Object.FindObjectOfType<VehicleCamera>();
+        if (view != null && view.target != null) Console.WriteLine("  camera on " + view.target.name);
+        Arrow arrow = UnityEngine.Object.FindObjectOfType<Arrow>();
+        if (arrow != null && arrow.objectToLookAt != null) Console.WriteLine("  arrow to " + arrow.objectToLookAt.name);
         foreach (string shown in Engine.guiShown) Console.WriteLine("  gui " + shown);
     }
 }
