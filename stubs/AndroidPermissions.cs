@@ -20,7 +20,7 @@ public class AndroidPermissionCallback
 public static class AndroidPermissionsManager
 {
     static HashSet<string> grantedPermissions;
-    static string file { get { return Path.Combine(AppContext.BaseDirectory, "Permissions.txt"); } }
+    internal static string file { get { return Path.Combine(AppContext.BaseDirectory, "Permissions.txt"); } }
 
     /// <summary>Read from the file at the first check.</summary>
     static HashSet<string> Granted

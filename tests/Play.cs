@@ -28,7 +28,7 @@ public abstract class GameTest
             rerun.Invoke(null, null);
         }
         PlayerPrefs.DeleteAll();
-        File.Delete(Path.Combine(AppContext.BaseDirectory, "Permissions.txt"));
+        File.Delete(AndroidPermissionsManager.file);
         Scenes.Register();
         Console.SetOut(output);
     }
