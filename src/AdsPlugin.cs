@@ -130,8 +130,8 @@ public class AdsPlugin : MonoBehaviour
     // Create Ad request
     private AdRequest CreateAdRequest()
     {
-        // Each request passes consent to AdColony and as an npa extra. Both are "1" when consent
-        // is given and "0" otherwise.
+        // Each request passes consent to AdColony ("1" when consent is given, "0" otherwise) and
+        // as an npa extra, "1" (non-personalised ads) only when it is not given.
         AdColonyMediationExtras adColonyMediationExtras =
           new AdColonyMediationExtras();
         adColonyMediationExtras.SetGDPRRequired(true);
@@ -141,7 +141,7 @@ public class AdsPlugin : MonoBehaviour
             .AddTestDevice("YOUR_TEST_DEVICE_ID")
             .AddKeyword("game")
               .AddMediationExtras(adColonyMediationExtras)
-              .AddExtra("npa", MediationSettings.userConsent ? "1" : "0")
+              .AddExtra("npa", MediationSettings.userConsent ? "0" : "1")
               .Build();
     }
 

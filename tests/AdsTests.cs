@@ -15,6 +15,7 @@ public class AdsTests : GameTest
         Assert.Contains("Permission asked: android.permission.WRITE_EXTERNAL_STORAGE", log);
         Assert.Contains("MobileAds.Initialize YOUR_ADMOB_APP_ID", log);
         Assert.True(UnityAds.gdprConsent);
+        Assert.Contains("BannerView load YOUR_BANNER_AD_UNIT_ID npa=0", log);
         Assert.Single(log.Split('\n'), line => line.StartsWith("initiliazePlugin with consent: True"));
         Assert.Single(Engine.objects.Where(go => go.GetComponent<AdsPlugin>() != null));
         Assert.Equal("MainMenu", Scene);

@@ -1,6 +1,7 @@
 // Stand-in for the Google Mobile Ads SDK (the ad service): no network. An ad unit id that is not empty loads
-// at once, an empty one fails, and so does every load while NO_AD_FILL is 1 (no network); a banner view shows
-// once loaded; showing an ad prints it and raises the events a person's view of it would.
+// at once, an empty one fails, and so does every load while NO_AD_FILL is 1 (no network); a load prints the
+// request's extras; a banner view shows once loaded; showing an ad prints it and raises the events a person's
+// view of it would.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -66,10 +67,13 @@ namespace GoogleMobileAds.Api
         public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening, OnAdClosed, OnAdLeavingApplication;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 
-        protected void Load(string unit)
+        /// <summary>Prints the unit and the request's extras, what the service would be sent.</summary>
+        protected void Load(string unit, AdRequest request)
         {
             adUnitId = unit;
-            Debug.Log(GetType().Name + " load " + unit);
+            string extras = "";
+            foreach (KeyValuePair<string, string> extra in request.Extras) extras += " " + extra.Key + "=" + extra.Value;
+            Debug.Log(GetType().Name + " load " + unit + extras);
             bool noFill = Environment.GetEnvironmentVariable("NO_AD_FILL") == "1";
             loaded = !string.IsNullOrEmpty(unit) && !noFill;
             if (loaded) OnAdLoaded?.Invoke(this, EventArgs.Empty);
@@ -106,7 +110,7 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request)
         {
-            Load(adUnitId);
+            Load(adUnitId, request);
             if (loaded) Show();
         }
 
@@ -119,7 +123,7 @@ namespace GoogleMobileAds.Api
     public class InterstitialAd : Ad
     {
         public InterstitialAd(string adUnitId) { this.adUnitId = adUnitId; }
-        public void LoadAd(AdRequest request) { Load(adUnitId); }
+        public void LoadAd(AdRequest request) { Load(adUnitId, request); }
 
         public void Show()
         {
@@ -138,7 +142,7 @@ namespace GoogleMobileAds.Api
         public event EventHandler<EventArgs> OnAdStarted;
         public event EventHandler<Reward> OnAdRewarded;
 
-        public void LoadAd(AdRequest request, string adUnitId) { Load(adUnitId); }
+        public void LoadAd(AdRequest request, string adUnitId) { Load(adUnitId, request); }
 
         /// <summary>The whole video is watched: the reward of the ad unit (one "coins") comes before
         /// the close.</summary>
