@@ -173,6 +173,8 @@ public class GamePlay : MonoBehaviour {
 			{
 
 				print ("Rewarded is not loaded");
+				// No offer to answer, so the game goes on.
+				Time.timeScale = 1.0f;
 			}
 		}
 

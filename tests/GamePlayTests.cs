@@ -144,6 +144,15 @@ public class GamePlayTests : GameTest
     }
 
     [Fact]
+    public void G8_WithNoVideoTheGameGoesOnAtOneLife()
+    {
+        MediationSettings.rewardedAdUnitId = "";
+        ToLevel(2, "click ObjectiveOK", "wait 1", "hit Wall", "wait 2.5", "hit Wall");
+        Assert.False(Shown("Life2") || Shown("RewardedPanel"));
+        Assert.Equal(1, Time.timeScale);
+    }
+
+    [Fact]
     public void G9_TurnsAgainstTheIndicatorWarnFiveTimesThenOfferOneChance()
     {
         ToLevel(2, "click ObjectiveOK", "click IndicatorR");
