@@ -14,14 +14,14 @@ public class HrefManager : MonoBehaviour {
 	public List<HyperLinkDetails> hyperLinkDetails = new List<HyperLinkDetails>();
 	
 	// Use this for initialization
-	void Start ()
+	void OnEnable ()
 	{
 		gameObject.GetComponent<UnityEngine.UI.Extensions.TextPic>().onHrefClick.AddListener(new UnityEngine.Events.UnityAction<string>(OnHrefClick));
 	}
 	
 	void OnDisable()
 	{
-		// Delegates compare by target and method, so this removes the listener added in Start.
+		// Delegates compare by target and method, so this removes the listener added in OnEnable.
 		gameObject.GetComponent<UnityEngine.UI.Extensions.TextPic>().onHrefClick.RemoveListener(new UnityEngine.Events.UnityAction<string>(OnHrefClick));
 	}
 

@@ -80,6 +80,10 @@ public class MenuTests : GameTest
     {
         Assert.Contains("OpenURL https://example.com/privacy", Run("link privacy"));
         Assert.DoesNotContain("OpenURL", Run("link terms"));
+        GameObject privacy = Find("Privacy");
+        privacy.SetActive(false);
+        privacy.SetActive(true);
+        Assert.Single(Run("link privacy").Split('\n'), line => line.StartsWith("OpenURL"));
     }
 
     [Fact]
