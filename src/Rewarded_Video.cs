@@ -114,11 +114,12 @@ public class Rewarded_Video : MonoBehaviour {
     public void OpenPanel(string Msg)
     {
         // With no video loaded, the panel still opens with an apology, hides the watch button and
-        // starts a new request.
+        // starts a new request; with one loaded, the watch button shows.
         if (AdsPlugin.Instance.rewardedAvailable())
         {
             RewardedPanel.SetActive(true);            
             RewardedMsg.text = Msg;            
+            VidBtn.SetActive(true);
         }
         else
         {          

@@ -140,5 +140,9 @@ public class SelectionTests : GameTest
         Run("click UnlockAllCars");
         Assert.Equal("Sorry Video Ad Is Not Available..", Text("Message"));
         Assert.False(Shown("Watch"));
+        MediationSettings.rewardedAdUnitId = "YOUR_REWARDED_AD_UNIT_ID";
+        Run("click Close", "click UnlockAllCars", "click Close", "click UnlockAllCars");
+        Assert.Equal("Watch A Video To Unlock All Cars", Text("Message"));
+        Assert.True(Shown("Watch"));
     }
 }
