@@ -87,9 +87,9 @@ public class Rewarded_Video : MonoBehaviour {
                 break;
             case 6:
                 print("Unlock All things");
-                // Each video adds one to a saved count. The full game unlocks only when the count
-                // is exactly 5 on the car selection screen, e.g. the fifth video turns 4 into 5.
-                if (PlayerPrefs.GetInt("AllVidCount", 0) <= 5)
+                // Each video adds one to a saved count, up to 5. The full game unlocks when the count
+                // is 5 on the car selection screen, e.g. the fifth video turns 4 into 5.
+                if (PlayerPrefs.GetInt("AllVidCount", 0) < 5)
                 {
                     PlayerPrefs.SetInt("AllVidCount", PlayerPrefs.GetInt("AllVidCount", 0) + 1);
                 }

@@ -178,7 +178,8 @@ public class UIManager : MonoBehaviour
             {
                 GameObject.Find("Clutch").transform.GetChild(0).gameObject.SetActive(false);
 
-                if (!GameObject.Find("Gear").transform.GetChild(0).gameObject.activeSelf)
+                // Not at the race step, so the tutorial does not move back to the camera.
+                if (!GameObject.Find("Gear").transform.GetChild(0).gameObject.activeSelf && !GameObject.Find("Race").transform.GetChild(0).gameObject.activeSelf)
                 {
                     ShowHint("NOW PRESS CAMERA TO SWITCH CAMERA.");
                     GameObject.Find("Camera").transform.GetChild(0).gameObject.SetActive(true);
