@@ -45,7 +45,7 @@ public class AdsPlugin : MonoBehaviour
     /// <summary>
     /// Ad unit of the last interstitial shown, reloaded when that ad closes.
     /// </summary>
-    private string _tempid;
+    private string _shownInterstitialId;
     private AdsPlugin()
     {
 
@@ -382,7 +382,7 @@ public class AdsPlugin : MonoBehaviour
                 if (_ad.IsLoaded())
                 {
                     // Remembered so the closed handler requests the next ad for the same unit.
-                    _tempid = adUnitId;
+                    _shownInterstitialId = adUnitId;
                     _ad.Show();
                 }
                 else
@@ -408,7 +408,7 @@ public class AdsPlugin : MonoBehaviour
         }
         if (temp.IsLoaded())
         {
-            _tempid = Id;
+            _shownInterstitialId = Id;
             temp.Show();
         }
         yield return new WaitForSeconds(0f);
@@ -569,7 +569,7 @@ public class AdsPlugin : MonoBehaviour
     public void HandleInterstitialClosed(object sender, EventArgs args)
     {
         // Reloads the interstitial just shown, using the unit saved when it was shown.
-        requestInterstitialAd(_tempid);
+        requestInterstitialAd(_shownInterstitialId);
         print("HandleInterstitialClosed event received");
 
     }

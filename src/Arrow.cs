@@ -30,10 +30,10 @@ public class Arrow : MonoBehaviour {
 	}
 
 
-	public void SetTarget(GameObject abc)
+	public void SetTarget(GameObject target)
 	{
 		
-		objectToLookAt = abc.transform;
+		objectToLookAt = target.transform;
 
 	}
 
