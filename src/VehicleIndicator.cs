@@ -48,7 +48,7 @@ public class VehicleIndicator : MonoBehaviour
 			// effect on the second cube.
 			if (!(UIManager.turn.Contains (Turn ())) && !(Turn ().Contains ("Straight"))) {
 				// Five warnings have been given, so this is the sixth violation.
-				if (warningAttempts >= 5) {
+				if (warningAttempts >= TotalAttempts) {
                     if (AdsPlugin.Instance.rewardedAvailable() && PlayerPrefs.GetInt("ViolationChance") == 0)
                     {
                         Rewarded_Video.Instance.setvalue(4);
