@@ -33,11 +33,8 @@ public class TimeCounter : MonoBehaviour
         // seconds.
         SetLevelTime(PlayerPrefs.GetInt("LevelID"));
 
-        string txt = null;
-        string[] arr;
         char[] delimiter=new char[]{ ':'};
-        txt = timeText.text;
-        arr = txt.Split(delimiter);
+        string[] arr = timeText.text.Split(delimiter);
         minutesString = arr[0];
         secondsString = arr[1];
     }
